@@ -1,0 +1,11 @@
+#if !UNITY_IOS
+
+namespace GooglePlayGames.BasicApi.SavedGame
+{
+    public enum DataSource
+    {
+        ReadCacheOrNetwork,
+        ReadNetworkOnly
+    }
+}
+#endif
