@@ -141,6 +141,7 @@ public class GameControllerScript : MonoBehaviour {
 				PlayerPrefs.SetInt(IdManagerScript01.currentID, ScoreKeeperScript.score);
             	SocialManagerScript.PostScoreToLeaderboard01(ScoreKeeperScript.score);
             }
+			GameEndUpdateAchievements();
 
 			if(gamePaused == false)
             	{ Pause(); }

@@ -38,8 +38,9 @@ public class ScoreKeeperScript : MonoBehaviour {
             { scoreShowValue++; }
 
             GetComponent<UnityEngine.UI.Text>().text = scoreShowValue.ToString();
-		showBlockCountText.text = GameControllerScript.numberOfBuiltBlocks.ToString() ;
         }
+        // Outside the count-up, so a block that scores nothing is still counted.
+		showBlockCountText.text = GameControllerScript.numberOfBuiltBlocks.ToString() ;
             
     }
 }
