@@ -67,7 +67,7 @@ namespace UnityEngine
         {
             Time.deltaTime = frameTime * Time.timeScale;
             Time.time += Time.deltaTime;
-            foreach (MonoBehaviour b in Scripts())
+            foreach (MonoBehaviour b in Running<MonoBehaviour>())
                 if (!b.started)
                 {
                     b.started = true;
@@ -75,12 +75,12 @@ namespace UnityEngine
                 }
             for (fixedTime += Time.deltaTime; fixedTime >= Time.fixedDeltaTime; fixedTime -= Time.fixedDeltaTime)
             {
-                foreach (MonoBehaviour b in Scripts())
+                foreach (MonoBehaviour b in Running<MonoBehaviour>())
                     if (b.started)
                         Send(b, "FixedUpdate", null);
                 Contacts();
             }
-            foreach (MonoBehaviour b in Scripts())
+            foreach (MonoBehaviour b in Running<MonoBehaviour>())
                 if (b.started)
                     Send(b, "Update", null);
             Input.Clear();
@@ -99,7 +99,7 @@ namespace UnityEngine
         /// <summary>Sends a message to every running script, as OnApplicationPause is sent.</summary>
         public static void Broadcast(string methodName, object value)
         {
-            foreach (MonoBehaviour b in Scripts())
+            foreach (MonoBehaviour b in Running<MonoBehaviour>())
                 Send(b, methodName, value);
         }
 
@@ -131,14 +131,15 @@ namespace UnityEngine
             }
         }
 
-        static List<MonoBehaviour> Scripts()
+        /// <summary>The components of that type on the active objects, less the disabled ones.</summary>
+        internal static List<T> Running<T>() where T : Component
         {
-            var list = new List<MonoBehaviour>();
+            var list = new List<T>();
             foreach (GameObject o in objects)
                 if (o.activeInHierarchy)
                     foreach (Component c in o.components)
-                        if (c is MonoBehaviour b && b.enabled)
-                            list.Add(b);
+                        if (c is T found && !(c is Behaviour b && !b.enabled))
+                            list.Add(found);
             return list;
         }
 
@@ -174,12 +175,7 @@ namespace UnityEngine
         /// </summary>
         static void Contacts()
         {
-            var colliders = new List<BoxCollider2D>();
-            foreach (GameObject o in objects)
-                if (o.activeInHierarchy)
-                    foreach (Component c in o.components)
-                        if (c is BoxCollider2D box && box.enabled)
-                            colliders.Add(box);
+            List<BoxCollider2D> colliders = Running<BoxCollider2D>();
             for (int i = 0; i < colliders.Count; i++)
                 for (int j = i + 1; j < colliders.Count; j++)
                 {

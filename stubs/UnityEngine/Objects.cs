@@ -45,14 +45,10 @@ namespace UnityEngine
             return copy;
         }
 
-        /// <summary>The components of that type on the running scene's active objects.</summary>
+        /// <summary>The enabled components of that type on the running scene's active objects.</summary>
         public static T[] FindObjectsOfType<T>() where T : Component
         {
-            var found = new List<T>();
-            foreach (GameObject o in Engine.objects)
-                if (o.activeInHierarchy && o.GetComponent<T>() != null)
-                    found.Add(o.GetComponent<T>());
-            return found.ToArray();
+            return Engine.Running<T>().ToArray();
         }
     }
 
