@@ -179,6 +179,7 @@ public static class Scenes
         texts.Clear();
         menus.Clear();
         lives.Clear();
+        volume = null;
     }
 
     static GameObject Make(string name, GameObject parent, float x, float y)
