@@ -75,7 +75,7 @@ public static class Host
                     Engine.Broadcast("OnApplicationPause", words[0] == "leave");
                     break;
                 default:
-                    return "unknown command: " + line.Trim() + " | " + Screen();
+                    throw new FormatException();
             }
         }
         catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException)
