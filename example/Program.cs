@@ -17,6 +17,8 @@ public static class Host
         string line;
         while ((line = Console.ReadLine()) != null)
             Console.WriteLine(Command(line));
+        // The end of the input is a normal quit, which writes the PlayerPrefs.
+        PlayerPrefs.Save();
     }
 
     public static void Launch(string playerPrefsPath)

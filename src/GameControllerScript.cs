@@ -102,6 +102,9 @@ public class GameControllerScript : MonoBehaviour {
 	}
 	
 	void Update () {
+        // Key presses are read per frame, so the back key is checked here and not in FixedUpdate.
+        if (Input.GetKeyDown("escape"))
+            { PauseButton(); }
         bool pointedMouseOverPauseButton = false;
         // The top-right corner (top 10%, right 15%) is kept for the pause button, so a tap there
         // does not drop the block.
@@ -124,8 +127,6 @@ public class GameControllerScript : MonoBehaviour {
 
     void FixedUpdate()
     {
-        if (Input.GetKeyDown("escape"))
-            { PauseButton(); }
         waitingStabilityInspector = waitingStability;
         manageLifeDisplay();
 
@@ -278,9 +279,14 @@ public class GameControllerScript : MonoBehaviour {
         ropeA = rope.rigidbody2D.angularVelocity;
         rope.rigidbody2D.isKinematic = true;
 
-        blokV = currentBlock.rigidbody2D.velocity;
-        blokA = currentBlock.rigidbody2D.angularVelocity;
-        currentBlock.rigidbody2D.isKinematic = true;
+        // Only a block still hanging, falling or settling is paused: a settled block has lost its
+        // body or, as the base, stays kinematic, and a lost block is gone.
+        if (currentBlock != null && currentBlock.GetComponent<BlockScript>().state < 3)
+        {
+            blokV = currentBlock.rigidbody2D.velocity;
+            blokA = currentBlock.rigidbody2D.angularVelocity;
+            currentBlock.rigidbody2D.isKinematic = true;
+        }
 		
         gamePaused = true;
 		pausePlayToggleSpritePlaceHolder.sprite = playSprite;
@@ -293,10 +299,13 @@ public class GameControllerScript : MonoBehaviour {
         rope.rigidbody2D.WakeUp();
 		rope.rigidbody2D.velocity = ropeV;
         rope.rigidbody2D.angularVelocity = ropeA;
-        currentBlock.rigidbody2D.isKinematic = false;
-        currentBlock.rigidbody2D.WakeUp();
-        currentBlock.rigidbody2D.velocity = blokV;
-        currentBlock.rigidbody2D.angularVelocity = blokA;
+        if (currentBlock != null && currentBlock.GetComponent<BlockScript>().state < 3)
+        {
+            currentBlock.rigidbody2D.isKinematic = false;
+            currentBlock.rigidbody2D.WakeUp();
+            currentBlock.rigidbody2D.velocity = blokV;
+            currentBlock.rigidbody2D.angularVelocity = blokA;
+        }
         gamePaused = false;
     }
 
@@ -334,6 +343,8 @@ public class GameControllerScript : MonoBehaviour {
     void QuitButton()
     {
         AudioManagerScript.PlayButtonClickSound(transform.position);
+        // Killing skips the normal quit that writes the preferences, so they are saved first.
+        PlayerPrefs.Save();
         Process.GetCurrentProcess().Kill();
     }
 

@@ -19,7 +19,7 @@ public class GoogleMobileAdsScript : MonoBehaviour
 
 	/// <summary>
 	/// True while the shown interstitial came from a resume. The close handlers use it to choose
-	/// between loading a new interstitial and signalling the game controller.
+	/// whether to signal the game controller.
 	/// </summary>
 	private bool thisAdComesFromPauseResume;
 
@@ -73,7 +73,11 @@ public class GoogleMobileAdsScript : MonoBehaviour
 	private void SimplyRequestAndShowBanner()
 	{
 
+#if UNITY_IPHONE
+		string adUnitId = iosBannerID;
+#else
 		string adUnitId = androidBannerID;
+#endif
 
 		// admob size for banner
 		AdSize adSize;
@@ -116,8 +120,18 @@ public class GoogleMobileAdsScript : MonoBehaviour
 	private void SimplyRequestInterstitial()
 	{
 
+#if UNITY_IPHONE
+		string adUnitId = iosInterstitialID;
+#else
 		string adUnitId = androidInterstitialID;
+#endif
 		
+		// The one shown before is released first.
+		if(interstitial != null)
+		{
+			interstitial.Destroy ();
+		}
+
 		// initialize interstitial
 		interstitial = new InterstitialAd(adUnitId);
 		
@@ -272,8 +286,8 @@ public class GoogleMobileAdsScript : MonoBehaviour
 	public void HandleInterstitialClosed (object sender, EventArgs args)
 	{
 
-		// Only an ad shown on resume requests a fresh interstitial here. An ad shown for a round
-		// releases the game controller instead.
+		// Every closed ad requests a fresh interstitial; an ad shown for a round also releases the
+		// game controller.
 		if(thisAdComesFromPauseResume)
 		{
 
@@ -284,6 +298,8 @@ public class GoogleMobileAdsScript : MonoBehaviour
 		}
 		else
 		{
+
+			SimplyRequestInterstitial();
 
 			GameControllerScript.admobInterstitialClear = true;
 
@@ -296,7 +312,8 @@ public class GoogleMobileAdsScript : MonoBehaviour
 	{
 
 
-		// Same split as in HandleInterstitialClosed.
+		// Same split as in HandleInterstitialClosed; for a round ad the fresh request waits for its
+		// close.
 		if(thisAdComesFromPauseResume)
 		{
 			

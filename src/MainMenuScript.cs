@@ -153,6 +153,8 @@ public class MainMenuScript : MonoBehaviour {
     void QuitButtonClick()
     {
         AudioManagerScript.PlayButtonClickSound(transform.position);
+        // Killing skips the normal quit that writes the preferences, so they are saved first.
+        PlayerPrefs.Save();
         System.Diagnostics.Process.GetCurrentProcess().Kill();
     }
 

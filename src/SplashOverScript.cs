@@ -8,7 +8,7 @@ public class SplashOverScript : MonoBehaviour
 	void Start ()
 	{
 
-		starttime = Time.deltaTime;
+		starttime = Time.time;
 
 	}
 

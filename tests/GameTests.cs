@@ -163,6 +163,7 @@ public class GameTests : IDisposable
         Assert.Contains("Leaderboard YOUR_LEADERBOARD_01_ID: no scores", output.ToString());
 
         Environment.SetEnvironmentVariable("PLAYGAMES_PLAYER", null);
+        PlayerPrefs.Save();
         Launch();
         Assert.Contains("Player: Guest (Offline) | Best score: 40", Do("wait 1.5", "close", "wait 0.1"));
         Assert.False(Scenes.buttons.Find(b => b.gameObject.name == "Leaderboard").interactable);
@@ -268,6 +269,17 @@ public class GameTests : IDisposable
         Assert.Equal(1f, game.rope.rigidbody2D.velocity.x);
         Assert.Equal(2f, game.currentBlock.rigidbody2D.velocity.x);
         Assert.Contains("menus: PauseMenu | lives 3 | paused", Do("key escape", "wait 2.5"));
+        Do("click Resume", "wait 2.5");
+
+        // Before the next block hangs, the settled base stays kinematic, and a settled or lost block is left alone.
+        Do("tap", "land 0", "wait 0.5", "click Pause", "wait 2.5", "click Resume", "wait 2.5");
+        Assert.True(GameControllerScript.fBlock.rigidbody2D.isKinematic);
+        foreach (string drop in new[] { "land 0", "fall" })
+        {
+            Do("wait 8", "tap", drop, "wait 0.5");
+            Assert.Contains("menus: PauseMenu |", Do("click Pause", "wait 2.5"));
+            Assert.Contains("menus: none |", Do("click Resume", "wait 2.5"));
+        }
     }
 
     [Fact]
@@ -316,6 +328,7 @@ public class GameTests : IDisposable
         Assert.DoesNotContain("ad:", screen);
         Assert.Equal(250, PlayerPrefs.GetInt("Guest"));
 
+        PlayerPrefs.Save();
         ToGame();
         screen = GameOverWith250();
         Assert.DoesNotContain("HighScoreMenu", screen);
@@ -382,6 +395,9 @@ public class GameTests : IDisposable
         Assert.EndsWith("ad: interstitial", Do("leave", "return"));
         Assert.DoesNotContain("ad:", Do("close"));
         Assert.EndsWith("ad: interstitial", Do("leave", "return"));
+
+        Assert.EndsWith("ad: interstitial", Do("close", "tap", "fall", "wait 0.1"));
+        Assert.EndsWith("ad: interstitial", Do("close", "leave", "return"));
     }
 
     [Fact]
@@ -398,8 +414,10 @@ public class GameTests : IDisposable
     [Fact]
     public void QuitButtonAndEscapeEndTheProgram()
     {
-        foreach (string quit in new[] { "click Quit", "key escape" })
+        string toOptions = "wait 1.5\nclose\nclick Options\nwait 1.5\nslide 0.3\nclick Accept\nwait 1.5\n";
+        foreach (string run in new[] { toOptions + "click Quit", toOptions + "key escape", toOptions + "click Play\nwait 0.1\nclick Pause\nwait 2.5\nclick Quit" })
         {
+            File.Delete(prefs);
             var start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "example.dll"))
             {
                 RedirectStandardInput = true,
@@ -408,12 +426,13 @@ public class GameTests : IDisposable
             start.Environment["PLAYERPREFS_FILE"] = prefs;
             using (Process example = Process.Start(start))
             {
-                example.StandardInput.Write("wait 1.5\nclose\n" + quit + "\nwait 1\n");
+                example.StandardInput.Write(run + "\nwait 1\n");
                 example.StandardInput.Close();
                 string[] screens = example.StandardOutput.ReadToEnd().Split("scene ");
                 example.WaitForExit();
-                Assert.Equal(4, screens.Length);
+                Assert.Equal(run.Split('\n').Length + 1, screens.Length);
                 Assert.NotEqual(0, example.ExitCode);
+                Assert.Contains("volumeKey\t0.3", File.ReadAllText(prefs));
             }
         }
     }

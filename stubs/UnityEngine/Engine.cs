@@ -152,11 +152,11 @@ namespace UnityEngine
                     continue;
                 o.destroyed = true;
                 GameObject g = o as GameObject;
-                List<Component> parts = g != null ? g.components : new List<Component> { (Component)o };
+                List<Component> parts = !(g is null) ? g.components : new List<Component> { (Component)o };
                 foreach (Component c in parts)
                     if (c is MonoBehaviour b)
                         Send(b, "OnDestroy", null);
-                if (g == null)
+                if (g is null)
                 {
                     ((Component)o).gameObject.components.Remove((Component)o);
                     continue;

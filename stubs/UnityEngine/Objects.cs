@@ -10,6 +10,16 @@ namespace UnityEngine
         public string name;
         internal bool destroyed;
 
+        /// <summary>As in Unity, a destroyed object equals null.</summary>
+        public static bool operator ==(Object a, Object b)
+        {
+            return ReferenceEquals(a, b) || (ReferenceEquals(a, null) || a.destroyed) && (ReferenceEquals(b, null) || b.destroyed);
+        }
+
+        public static bool operator !=(Object a, Object b) { return !(a == b); }
+        public override bool Equals(object o) { return base.Equals(o); }
+        public override int GetHashCode() { return base.GetHashCode(); }
+
         /// <summary>The object goes at the end of the frame, with OnDestroy.</summary>
         public static void Destroy(Object obj)
         {
@@ -85,8 +95,11 @@ namespace UnityEngine
             return c;
         }
 
+        /// <summary>Throws for a destroyed object, as Unity does.</summary>
         public T GetComponent<T>() where T : Component
         {
+            if (destroyed)
+                throw new NullReferenceException(name + " has been destroyed");
             foreach (Component c in components)
                 if (c is T found)
                     return found;

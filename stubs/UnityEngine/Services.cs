@@ -65,7 +65,10 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Kept in a text file, a key a line: the key, a tab, the value.</summary>
+    /// <summary>
+    /// Kept in memory and written by Save, as Unity writes them on a normal quit, to a text file with a
+    /// key a line: the key, a tab, the value.
+    /// </summary>
     public static class PlayerPrefs
     {
         static string path;
@@ -102,6 +105,10 @@ namespace UnityEngine
         static void Set(string key, string value)
         {
             values[key] = value;
+        }
+
+        public static void Save()
+        {
             var lines = new List<string>();
             foreach (KeyValuePair<string, string> v in values)
                 lines.Add(v.Key + "\t" + v.Value);
