@@ -288,18 +288,16 @@ public class GoogleMobileAdsScript : MonoBehaviour
 
 		// Every closed ad requests a fresh interstitial; an ad shown for a round also releases the
 		// game controller.
+		SimplyRequestInterstitial();
+
 		if(thisAdComesFromPauseResume)
 		{
-
-			SimplyRequestInterstitial();
 
 			thisAdComesFromPauseResume = false;
 
 		}
 		else
 		{
-
-			SimplyRequestInterstitial();
 
 			GameControllerScript.admobInterstitialClear = true;
 

@@ -152,7 +152,7 @@ namespace UnityEngine
                     continue;
                 o.destroyed = true;
                 GameObject g = o as GameObject;
-                List<Component> parts = !(g is null) ? g.components : new List<Component> { (Component)o };
+                List<Component> parts = g is null ? new List<Component> { (Component)o } : g.components;
                 foreach (Component c in parts)
                     if (c is MonoBehaviour b)
                         Send(b, "OnDestroy", null);
