@@ -155,7 +155,7 @@ public class BlockScript : MonoBehaviour {
 
         else
         {scoreFromThisBlock = 250;
-        ScoreKeeperScript.score = ScoreKeeperScript.score + 250; prevBlock = thisTransform;}        
+        ScoreKeeperScript.score = ScoreKeeperScript.score + scoreFromThisBlock; prevBlock = thisTransform;}        
     }
 
     void OnCollisionEnter2D(Collision2D col)
