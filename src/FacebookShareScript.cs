@@ -35,8 +35,7 @@ public class FacebookShareScript : MonoBehaviour {
 
 	static private void CreateFeed()
     {
-        string url = link;
-        FB.Feed(string.Empty, url, linkname, caption, description, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, null, GameControllerScript.ReturnFromShare);
+        FB.Feed(string.Empty, link, linkname, caption, description, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, null, GameControllerScript.ReturnFromShare);
         
 
     }
