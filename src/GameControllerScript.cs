@@ -74,9 +74,9 @@ public class GameControllerScript : MonoBehaviour {
 	public static GoogleMobileAdsScript admobScriptStatic;
     void Awake()
     {
-        AudioSource ad2 = GetComponent<AudioSource>();
-        ad2.clip = AudioManagerScript.IGBGS;
-        ad2.Play();
+        AudioSource audioSource = GetComponent<AudioSource>();
+        audioSource.clip = AudioManagerScript.IGBGS;
+        audioSource.Play();
     }
     /// <summary>
     /// Statics survive scene reloads, so every one is reset here for a restart.

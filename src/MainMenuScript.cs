@@ -25,9 +25,9 @@ public class MainMenuScript : MonoBehaviour {
         // Keeps the screen awake on mobile while the menu is open.
         Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
-        AudioSource ad = GetComponent<AudioSource>();
-        ad.clip = AudioManagerScript.MMBGS;
-        ad.Play();
+        AudioSource audioSource = GetComponent<AudioSource>();
+        audioSource.clip = AudioManagerScript.MMBGS;
+        audioSource.Play();
     }
     // Use this for initialization
     void Start () {
